@@ -1,0 +1,28 @@
+using UnityEngine;
+using System.Collections;
+
+public class ShareMe : MonoBehaviour {
+	public string myCaption = string.Empty;
+	public string myPost = string.Empty;
+
+	public void Share() {
+		GetScreenShot();
+	}
+
+	void GetScreenShot() {
+		Application.CaptureScreenshot("Screenshot.png");
+		StartCoroutine(LoadImage());
+	}
+
+	/// <summary>
+	/// Reads the screenshot back from persistentDataPath and shares it with the caption and post
+	/// text.
+	/// </summary>
+	IEnumerator LoadImage() {
+		WWW www = new WWW("File://" + Application.persistentDataPath + "/Screenshot.png");
+		yield return www;
+
+		Texture2D img = www.texture;
+		UM_ShareUtility.ShareMedia(myCaption, myPost, img);
+	}
+}
