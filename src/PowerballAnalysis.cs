@@ -92,7 +92,7 @@ public class PowerballAnalysis : MonoBehaviour
 
 	/// <summary>
 	/// Rebuilds every dictionary on each call; the maximums start at zero and the count minimums
-	/// start at the ball range, ready for the min and max searches below.
+	/// start at the draw count, ready for the min and max searches below.
 	/// </summary>
 	public IEnumerator StartAnalysis() {
 		yield return null;
@@ -102,8 +102,6 @@ public class PowerballAnalysis : MonoBehaviour
 		normalizedResultCount = 0;
 		normalizedExtraWeight = 0;
 		normalizedExtraResultCount = 0;
-		normalizedResultCountMinimum = whiteMax;
-		normalizedExtraResultCountMinimum = extraMax;
 
 		results = new List<PowerballResult>();
 		whiteResults = new Dictionary<int, int>();
@@ -137,6 +135,10 @@ public class PowerballAnalysis : MonoBehaviour
 			resultsRaw = JsonMapper.ToObject<PowerballResultRaw[]>(www.text);
 			loaded = true;
 		}
+
+		// No ball can be drawn more often than there are draws, so the scan below can only lower
+		// the count minimums.
+		normalizedExtraResultCountMinimum = normalizedResultCountMinimum = resultsRaw.Length;
 
 		//start building the lists	
 		for (int i = 0; i < resultsRaw.Length; i++) {

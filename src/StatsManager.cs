@@ -28,6 +28,10 @@ public class StatsManager : MonoBehaviour {
 
 	private int ticketPrice = 2;
 	
+	void Start () {
+		SetupGame();
+	}
+	
 	/// <summary>
 	/// Any other game type keeps the current ticket price, which starts at 2.
 	/// </summary>

@@ -28,7 +28,6 @@ public class UserPickManager : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		currentWhiteSelections = new List<int> ();
 	}
 	
 	/// <summary>

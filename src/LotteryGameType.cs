@@ -1,0 +1,5 @@
+public enum LotteryGameType {
+	powerball,
+	megamillions,
+	cash4Life
+}
