@@ -15,10 +15,9 @@ namespace UnityEngine {
 		/// Copies the original's whole hierarchy with all its components. A copied field that points
 		/// into the original hierarchy points at the copy; other references stay.
 		/// </summary>
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
 			var copies = new Dictionary<Object, Object>();
-			GameObject root = original as GameObject ?? (original as Component).gameObject;
-			root.Copy(copies).transform.localPosition = position;
+			original.Copy(copies).transform.localPosition = position;
 			foreach (MonoBehaviour b in copies.Values.OfType<MonoBehaviour>()) {
 				for (Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
@@ -26,7 +25,7 @@ namespace UnityEngine {
 					}
 				}
 			}
-			return (T)copies[original];
+			return (GameObject)copies[original];
 		}
 
 		static object Remap(object value, Dictionary<Object, Object> copies) {
