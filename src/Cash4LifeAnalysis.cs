@@ -82,11 +82,13 @@ public class Cash4LifeAnalysis : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The first yield defers work by one frame. Every call rebuilds all tables from zero, except
-	/// totalWeight, which is never reset and so keeps growing across repeated runs.
+	/// The first yield defers work by one frame. Every call rebuilds all tables and totalWeight from
+	/// zero.
 	/// </summary>
 	public IEnumerator StartAnalysis () {
 		yield return null;
+
+		totalWeight = 0;
 
 		normalizedWeight = 0;
 		normalizedResultCount = 0;

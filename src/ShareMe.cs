@@ -15,10 +15,11 @@ public class ShareMe : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reads the screenshot back from persistentDataPath and shares it with the caption and post
-	/// text.
+	/// Waits a frame for the capture to be written at the end of this one, then reads the screenshot
+	/// back from persistentDataPath and shares it with the caption and post text.
 	/// </summary>
 	IEnumerator LoadImage() {
+		yield return null;
 		WWW www = new WWW("File://" + Application.persistentDataPath + "/Screenshot.png");
 		yield return www;
 

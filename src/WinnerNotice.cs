@@ -47,11 +47,12 @@ public class WinnerNotice : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each share captures the screen, loads the file from persistentDataPath and passes the
-	/// texture to the share call.
+	/// Each share captures the screen, waits a frame for the capture to be written at the end of
+	/// this one, loads the file from persistentDataPath and passes the texture to the share call.
 	/// </summary>
 	IEnumerator LoadImageFB() {
 		Application.CaptureScreenshot("Screenshot.png");
+		yield return null;
 		WWW www = new WWW("File://" + Application.persistentDataPath + "/Screenshot.png");
 		yield return www;
 		
@@ -61,6 +62,7 @@ public class WinnerNotice : MonoBehaviour {
 	
 	IEnumerator LoadImageTW() {
 		Application.CaptureScreenshot("Screenshot.png");
+		yield return null;
 		WWW www = new WWW("File://" + Application.persistentDataPath + "/Screenshot.png");
 		yield return www;
 		
@@ -70,6 +72,7 @@ public class WinnerNotice : MonoBehaviour {
 	
 	IEnumerator LoadImageIG() {
 		Application.CaptureScreenshot("Screenshot.png");
+		yield return null;
 		WWW www = new WWW("File://" + Application.persistentDataPath + "/Screenshot.png");
 		yield return www;
 		
@@ -79,6 +82,7 @@ public class WinnerNotice : MonoBehaviour {
 	
 	IEnumerator LoadImage() {
 		Application.CaptureScreenshot("Screenshot.png");
+		yield return null;
 		
 		WWW www = new WWW("File://" + Application.persistentDataPath + "/Screenshot.png");
 		yield return www;

@@ -240,10 +240,10 @@ public class JobTests {
 
 	/// <summary>
 	/// White 1 is in every draw and the highest white never; extra 1 is in every other draw and
-	/// the highest extra never.
+	/// the highest extra never. A thousand draws, as many as the feed gives.
 	/// </summary>
 	static string MostAndNeverFeed(int whiteMax, int extraMax, string extraKey) {
-		return Harness.Feed(20, extraKey, i => new[] { 1 }.Concat(Enumerable.Range(0, 4).Select(j => 2 + (4 * i + j) % (whiteMax - 2))), i => i % 2 == 0 ? 1 : 2 + i / 2 % (extraMax - 2));
+		return Harness.Feed(1000, extraKey, i => new[] { 1 }.Concat(Enumerable.Range(0, 4).Select(j => 2 + (4 * i + j) % (whiteMax - 2))), i => i % 2 == 0 ? 1 : 2 + i / 2 % (extraMax - 2));
 	}
 
 	static void AssertMostAndNever(Scene scene, string screen, int whiteMax, int extraMax) {
@@ -262,8 +262,12 @@ public class JobTests {
 	public void AnalysisColoursTheMostDrawnBallHighestAndANeverDrawnOneLowest() {
 		foreach ((string file, string screen, int whiteMax, int extraMax, string extraKey) in new[] { ("d6yy-54nr.json", "PowerballAnalysis", LotteryGameSettings.pbWhiteMax, LotteryGameSettings.pbRedMax, null), ("5xaw-6ayf.json", "MegaAnalysis", LotteryGameSettings.mmWhiteMax, LotteryGameSettings.mmRedMax, "mega_ball"), ("kwxv-fwze.json", "Cash4LifeAnalysis", LotteryGameSettings.c4lWhiteMax, LotteryGameSettings.c4lRedMax, "cash_ball") }) {
 			Scene scene = Harness.Open(file, MostAndNeverFeed(whiteMax, extraMax, extraKey));
-			scene.Run("Canvas MainTo" + screen);
-			scene.Settle();
+			// Seven openings: weights summed across them would pass int's range.
+			for (int open = 0; open < 7; open++) {
+				scene.Run("Canvas MainTo" + screen);
+				scene.Settle();
+				scene.Run(screen + " Close");
+			}
 			AssertMostAndNever(scene, screen, whiteMax, extraMax);
 		}
 	}
@@ -298,10 +302,14 @@ public class JobTests {
 		TextWriter console = Console.Out;
 		Console.SetOut(output);
 		try {
-			scene.Run("Home Share", "Canvas MainToPowerball");
 			scene.Find("Powerball/Winner").SetActive(true);
-			scene.Run("Winner ShareFB", "Winner ShareTW", "Winner ShareIG", "Winner Share");
-			scene.Settle();
+			// With no earlier capture on disk, a share that reads the file before the capture is
+			// written finds none.
+			foreach (string tap in new[] { "Home Share", "Canvas MainToPowerball", "Winner ShareFB", "Winner ShareTW", "Winner ShareIG", "Winner Share" }) {
+				File.Delete(Path.Combine(Application.persistentDataPath, "Screenshot.png"));
+				scene.Run(tap);
+				scene.Settle();
+			}
 		} finally {
 			Console.SetOut(console);
 		}

@@ -25,13 +25,16 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// There is no renderer: the screenshot is a blank 1x1 PNG. It is written whole under another
-		/// name first, so that a read never sees half a file.
+		/// There is no renderer: the screenshot is a blank 1x1 PNG, written at the end of the frame as
+		/// the engine does. It is written whole under another name first, so that a read never sees
+		/// half a file.
 		/// </summary>
 		public static void CaptureScreenshot(string filename) {
 			string path = Path.Combine(persistentDataPath, filename);
-			File.WriteAllBytes(path + ".part", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
-			File.Move(path + ".part", path, true);
+			Engine.endOfFrame.Add(() => {
+				File.WriteAllBytes(path + ".part", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+				File.Move(path + ".part", path, true);
+			});
 		}
 	}
 

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's player loop: the host calls RunFrame once a frame. Each frame,
 // Start runs once before the first Update on every MonoBehaviour whose GameObject is active in the
-// hierarchy, then Update on those, then every running coroutine advances.
+// hierarchy, then Update on those, then every coroutine started before this frame advances, then
+// the end-of-frame work (screenshots) is done.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,11 +13,14 @@ namespace UnityEngine {
 	public static class Engine {
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static List<Routine> routines = new List<Routine>();
+		internal static List<Action> endOfFrame = new List<Action>();
+		static int frame;
 
 		class Routine {
 			public MonoBehaviour owner;
 			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
 			public WWW waiting;
+			public int started;
 		}
 
 		/// <summary>
@@ -32,6 +36,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			behaviours.Clear();
 			routines.Clear();
+			endOfFrame.Clear();
 		}
 
 		public static void RunFrame() {
@@ -44,15 +49,18 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in active) {
 				Call(b, "Update");
 			}
-			foreach (Routine r in routines.ToList()) {
+			foreach (Routine r in routines.Where(r => r.started < frame).ToList()) {
 				if (r.owner.gameObject.gone || !Step(r)) {
 					routines.Remove(r);
 				}
 			}
+			endOfFrame.ForEach(a => a());
+			endOfFrame.Clear();
+			frame++;
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
-			Routine r = new Routine { owner = owner };
+			Routine r = new Routine { owner = owner, started = frame };
 			r.stack.Push(routine);
 			if (Step(r)) {
 				routines.Add(r);
