@@ -54,8 +54,8 @@ public class Cash4LifeAnalysis : MonoBehaviour {
 
 	private string url = "https://data.ny.gov/resource/kwxv-fwze.json?$order=draw_date%20ASC";
 
-	private int whiteMax = 60;
-	private int extraMax = 4;
+	private int whiteMax = LotteryGameSettings.c4lWhiteMax;
+	private int extraMax = LotteryGameSettings.c4lRedMax;
 
 		
 	private void Start () {
@@ -226,7 +226,7 @@ public class Cash4LifeAnalysis : MonoBehaviour {
 		// at least max+1 elements.
 		for (int i = 1; i <= whiteMax; i++) {
 			
-			Color outerColor = new Color(1,1,1,1);
+			Color outerColor = Color.white;
 			// Five colour bands, each 20% of the range down from the maximum. With a max of 100
 			// and a range of 50, a value above 90 is highest, above 80 high, and so on, while 60
 			// or below is lowest.
@@ -261,7 +261,7 @@ public class Cash4LifeAnalysis : MonoBehaviour {
 
 		for (int i = 1; i <= extraMax; i++) {
 			
-			Color outerColor = new Color(1,1,1,1);
+			Color outerColor = Color.white;
 			if (weightedExtraResults[i] > normalizedExtraWeight - resultRangeExtraWeighted * .2f) {
 				outerColor = highest;
 			} else if (weightedExtraResults[i] > normalizedExtraWeight - resultRangeExtraWeighted *.4f) {

@@ -39,8 +39,8 @@ public class MegaMillionsAnalysis : MonoBehaviour {
 
 	private string url = "https://data.ny.gov/resource/5xaw-6ayf.json?$where=draw_date%20%3E%20%272013-10-21T12:00:00%27";
 
-	private int whiteMax = 75;
-	private int extraMax = 15;
+	private int whiteMax = LotteryGameSettings.mmWhiteMax;
+	private int extraMax = LotteryGameSettings.mmRedMax;
 
 	/// <summary>
 	/// An empty array is ignored, so StartAnalysis fetches the feed itself.

@@ -18,12 +18,12 @@ public class PowerballAnalysis : MonoBehaviour
 	private PowerballResultRaw[] resultsRaw;
 	public string url = "https://data.ny.gov/resource/d6yy-54nr.json?$where=draw_date%20%3E%20%272015-10-06T12:00:00%27";
 	//assumptions of game start
-	private int whiteMax = 69;
+	private int whiteMax = LotteryGameSettings.pbWhiteMax;
 	/// <summary>
 	/// The count dictionaries are keyed 1..whiteMax and 1..extraMax, so a drawn number outside
 	/// these ranges throws KeyNotFoundException in the counting loop.
 	/// </summary>
-	private int extraMax = 26;
+	private int extraMax = LotteryGameSettings.pbRedMax;
 
 	//starting values for calculations
 	private int totalWeight = 0;
