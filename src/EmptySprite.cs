@@ -19,8 +19,6 @@ public static class EmptySprite {
       tex.SetPixel(0,0,Color.white);
       tex.Apply();
 		// The pivot Vector2.zero is the bottom-left corner.
-		Sprite whiteSprite = Sprite.Create(tex, new Rect(0f, 0f, 1f, 1f), Vector2.zero);
-
-		return whiteSprite;;
+		return Sprite.Create(tex, new Rect(0f, 0f, 1f, 1f), Vector2.zero);
    }
 }

@@ -68,7 +68,7 @@ public class ExternalCommsManager : MonoBehaviour {
 		// Amounts appear to be in millions. Anything over 1000 is shown in billions, so 1250
 		// becomes "1.25" with BILLION. Exactly 1000 stays "1000" MILLION.
 		if (jp > 1000) {
-			txtPBNext.text = txtPBNext.text.Replace("%jackpot%", ((float)jp/1000f).ToString ("0.0#"));
+			txtPBNext.text = txtPBNext.text.Replace("%jackpot%", (jp/1000f).ToString ("0.0#"));
 			txtPBNext.text = txtPBNext.text.Replace("%MILLION%", "BILLION");
 		} else {
 			txtPBNext.text = txtPBNext.text.Replace("%jackpot%", jackpotInfo.powerball_jackpot);
@@ -76,7 +76,7 @@ public class ExternalCommsManager : MonoBehaviour {
 		}
 		int cv = int.Parse(jackpotInfo.powerball_cash_value);
 		if (cv > 1000) {
-			txtPBNext.text = txtPBNext.text.Replace("%cash_value%", ((float)cv/1000f).ToString ("0.0#"));
+			txtPBNext.text = txtPBNext.text.Replace("%cash_value%", (cv/1000f).ToString ("0.0#"));
 			// The cash value uses the separate &Million& token so it can switch units
 			// independently of the jackpot's %MILLION%.
 			txtPBNext.text = txtPBNext.text.Replace("&Million&", "Billion");
@@ -90,7 +90,7 @@ public class ExternalCommsManager : MonoBehaviour {
 		txtMMNext.text = txtMMNext.text.Replace("%draw_date%", draw_dateMM.ToLongDateString());
 		int jpMM = int.Parse(jackpotInfo.mega_jackpot);
 		if (jpMM > 1000) {
-			txtMMNext.text = txtMMNext.text.Replace("%jackpot%", ((float)jpMM/1000f).ToString ("0.0#"));
+			txtMMNext.text = txtMMNext.text.Replace("%jackpot%", (jpMM/1000f).ToString ("0.0#"));
 			txtMMNext.text = txtMMNext.text.Replace("%MILLION%", "BILLION");
 		} else {
 			txtMMNext.text = txtMMNext.text.Replace("%jackpot%", jackpotInfo.mega_jackpot);
@@ -98,7 +98,7 @@ public class ExternalCommsManager : MonoBehaviour {
 		}
 		int cvMM = int.Parse(jackpotInfo.mega_cash_value);
 		if (cvMM > 1000) {
-			txtMMNext.text = txtMMNext.text.Replace("%cash_value%", ((float)cvMM/1000f).ToString ("0.0#"));
+			txtMMNext.text = txtMMNext.text.Replace("%cash_value%", (cvMM/1000f).ToString ("0.0#"));
 			txtMMNext.text = txtMMNext.text.Replace("&Million&", "Billion");
 		} else {
 			txtMMNext.text = txtMMNext.text.Replace("%cash_value%", jackpotInfo.mega_cash_value);

@@ -302,7 +302,7 @@ public class PowerballResult {
 		weight = w;
 		winning_numbers = new List<int> ();
 
-		string[] split = raw.winning_numbers.Split (new char[0]);
+		string[] split = raw.winning_numbers.Split ();
 		for (int i = 0; i < split.Length; i++) {
 			winning_numbers.Add (int.Parse (split [i]));
 		}

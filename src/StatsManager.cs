@@ -79,11 +79,11 @@ public class StatsManager : MonoBehaviour {
 		
 		netMoney = moneyWon - moneySpent;
 		// Shows winnings as a fraction of spending. moneySpent was just raised by one ticket.
-		slider.value = (float)moneyWon / (float)moneySpent;
+		slider.value = (float)moneyWon / moneySpent;
 		// Shows the share of winnings that came from quick-pick tickets. The guard avoids dividing
 		// by zero.
 		if (moneyWon > 0) {
-			splitSlider.value = (float)moneyWonQP / (float)moneyWon;
+			splitSlider.value = (float)moneyWonQP / moneyWon;
 		}
 		
 		totalTicketsLabel.text = totalTickets.ToString ();
