@@ -178,23 +178,23 @@ public class PowerballAnalysis : MonoBehaviour
 
 		normalizedWeightMinimum = normalizedExtraWeightMinimum = totalWeight;
 
-		for (int w1 = 1; w1 <= whiteMax; w1++) {
-			if (whiteResults [w1] < normalizedResultCountMinimum) {
-				normalizedResultCountMinimum = whiteResults [w1];
+		for (int wr = 1; wr <= whiteMax; wr++) {
+			if (whiteResults [wr] < normalizedResultCountMinimum) {
+				normalizedResultCountMinimum = whiteResults [wr];
 			}
 
-			if (weightedWhiteResults [w1] < normalizedWeightMinimum) {
-				normalizedWeightMinimum = (int)weightedWhiteResults [w1];
+			if (weightedWhiteResults [wr] < normalizedWeightMinimum) {
+				normalizedWeightMinimum = (int)weightedWhiteResults [wr];
 			}
 		}
 
-		for (int w2 = 1; w2 <= extraMax; w2++) {
-			if (extraResults [w2] < normalizedExtraResultCountMinimum) {
-				normalizedExtraResultCountMinimum = extraResults [w2];
+		for (int er = 1; er <= extraMax; er++) {
+			if (extraResults [er] < normalizedExtraResultCountMinimum) {
+				normalizedExtraResultCountMinimum = extraResults [er];
 			}
 
-			if (weightedExtraResults [w2] < normalizedExtraWeightMinimum) {
-				normalizedExtraWeightMinimum = (int)weightedExtraResults [w2];
+			if (weightedExtraResults [er] < normalizedExtraWeightMinimum) {
+				normalizedExtraWeightMinimum = (int)weightedExtraResults [er];
 			}
 		}
 
@@ -220,22 +220,22 @@ public class PowerballAnalysis : MonoBehaviour
 		// Ball arrays are indexed by ball number, so they need whiteMax+1 and extraMax+1 entries,
 		// with index 0 unused.
 		for (int c = 1; c <= whiteMax; c++) {
-			Color cc = new Color();
+			Color outerColor = new Color();
 			// Five 20% bands measured down from the maximum. With max 50 and range 40: above 42
 			// highest, above 34 high, above 26 mid, above 18 low, otherwise lowest.
 			if (weightedWhiteResults[c] > normalizedWeight - (resultRangeWeighted*0.2f)) {
-				cc = highest;
+				outerColor = highest;
 			} else if (weightedWhiteResults[c] > normalizedWeight - (resultRangeWeighted*0.4f)) {
-				cc = high;
+				outerColor = high;
 			} else if (weightedWhiteResults[c] > normalizedWeight - (resultRangeWeighted*0.6f)) {
-				cc = mid;
+				outerColor = mid;
 			} else if (weightedWhiteResults[c] > normalizedWeight - (resultRangeWeighted*0.8f)) {
-				cc = low;
+				outerColor = low;
 			} else {
-				cc = lowest;
+				outerColor = lowest;
 			}
 			// The fill runs from 0 at the weighted minimum to 1 at the weighted maximum.
-			whiteBalls [c].SetOuter((weightedWhiteResults[c] - normalizedWeightMinimum)/resultRangeWeighted, cc);
+			whiteBalls [c].SetOuter((weightedWhiteResults[c] - normalizedWeightMinimum)/resultRangeWeighted, outerColor);
 
 			// The inner colour uses the plain draw count, while the outer ring uses the weighted
 			// score.
@@ -252,19 +252,19 @@ public class PowerballAnalysis : MonoBehaviour
 			}
 		}
 		for (int c = 1; c <= extraMax; c++) {
-			Color cc = new Color();
+			Color outerColor = new Color();
 			if (weightedExtraResults[c] > normalizedExtraWeight - (resultRangeExtraWeighted*0.2f)) {
-				cc = highest;
+				outerColor = highest;
 			} else if (weightedExtraResults[c] > normalizedExtraWeight - (resultRangeExtraWeighted*0.4f)) {
-				cc = high;
+				outerColor = high;
 			} else if (weightedExtraResults[c] > normalizedExtraWeight - (resultRangeExtraWeighted*0.6f)) {
-				cc = mid;
+				outerColor = mid;
 			} else if (weightedExtraResults[c] > normalizedExtraWeight - (resultRangeExtraWeighted*0.8f)) {
-				cc = low;
+				outerColor = low;
 			} else {
-				cc = lowest;
+				outerColor = lowest;
 			}
-			extraBalls [c].SetOuter((weightedExtraResults[c] - normalizedExtraWeightMinimum)/resultRangeExtraWeighted, cc);
+			extraBalls [c].SetOuter((weightedExtraResults[c] - normalizedExtraWeightMinimum)/resultRangeExtraWeighted, outerColor);
 
 			if (extraResults[c] > normalizedExtraResultCount - (resultRangeExtra * 0.2f)) {
 				extraBalls[c].SetColor (highest);
